@@ -136,13 +136,13 @@ public class mainmenu : MonoBehaviour {
     public void ControllerOptions()
     {
         isPressed = !isPressed;
-        if (isPressed)
+        if (!isPressed)
         {
             steeringControlBtn.SetActive(true);
             buttonsControlBtn.SetActive(true);
             tiltControlBtn.SetActive(true);
         }
-        if (!isPressed)
+        if (isPressed)
         {
             steeringControlBtn.SetActive(false);
             buttonsControlBtn.SetActive(false);
