@@ -309,7 +309,7 @@ namespace UnityEngine
         {
             Time.deltaTime = step * Time.timeScale;
             var scripts = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var script in scripts.Where(s => !s.started).ToList())
+            foreach (var script in scripts.Where(s => !s.started))
             {
                 script.started = true;
                 Call(script, "Start");
@@ -361,7 +361,7 @@ namespace UnityEngine
             {
                 copies[part] = part.CopyTo(copy);
             }
-            foreach (var child in original.transform.children.ToList())
+            foreach (var child in original.transform.children)
             {
                 Copy(child.gameObject, copies).transform.parent = copy.transform;
             }
