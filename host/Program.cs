@@ -102,15 +102,14 @@ public static class Host
         {
             case "click":
                 var button = Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>())
-                    .Select(s => new { script = s, method = s.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly, Type.EmptyTypes) })
-                    .FirstOrDefault(b => b.method != null);
+                    .FirstOrDefault(s => s.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly, Type.EmptyTypes) != null);
                 if (button == null) Console.WriteLine("no button " + name + " here");
-                else button.method.Invoke(button.script, BindingFlags.DoNotWrapExceptions, null, null, null);
+                else Engine.Call(button, name);
                 break;
             case "touch":
                 var trigger = GameObject.Find(name);
                 if (trigger == null || car == null) Console.WriteLine("no " + (car == null ? "car" : name) + " here");
-                else foreach (var script in trigger.components.OfType<MonoBehaviour>().ToList()) Engine.Call(script, "OnTriggerEnter", car.GetComponent<Collider>());
+                else foreach (var script in trigger.components.OfType<MonoBehaviour>()) Engine.Call(script, "OnTriggerEnter", car.GetComponent<Collider>());
                 break;
             case "wait" when float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds):
                 for (int frame = 0; frame < Math.Round(seconds / Engine.step); frame++)
