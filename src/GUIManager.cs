@@ -26,8 +26,8 @@ public class GUIManager : MonoBehaviour
     public static bool ispauseclick;
     public static bool isresumeclick;
     bool adBool1;
-    bool adBool3;
-    bool adBool2;
+    bool loadingAdBool;
+    bool pauseAdBool;
 
     public static bool OnMain;
 
@@ -66,8 +66,8 @@ public class GUIManager : MonoBehaviour
         loadtime = 6f;
         adBool = true;
         adBool1 = true;
-        adBool2 = true;
-        adBool3 = true;
+        pauseAdBool = true;
+        loadingAdBool = true;
         Admob.Instance().showNativeBannerRelative(new AdSize(320, 180), AdPosition.TOP_RIGHT, 0, "ADMOB_NATIVE_BANNER_ID_1", "play1");
 
         // After 5 seconds the "play1" banner is replaced by the "gameplay" banner.
@@ -102,12 +102,12 @@ public class GUIManager : MonoBehaviour
         loadtime -= Time.deltaTime;
         if (loadtime > 0)
         {
-            // adBool3 allows at most one interstitial per scene load, and only during the loading
-            // window.
-            if (adBool3 && Admob.Instance().isInterstitialReady())
+            // loadingAdBool allows at most one interstitial per scene load, and only during the
+            // loading window.
+            if (loadingAdBool && Admob.Instance().isInterstitialReady())
             {
                 Admob.Instance().showInterstitial();
-                adBool3 = false;
+                loadingAdBool = false;
             }
         }
 
@@ -165,9 +165,9 @@ public class GUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows at most one full-screen ad per scene load (adBool2). It tries Unity Ads, then Heyzap,
-    /// then a StartApp splash. Heyzap and StartApp are re-requested after showing so the next ad is
-    /// ready.
+    /// Shows at most one full-screen ad per scene load (pauseAdBool). It tries Unity Ads, then
+    /// Heyzap, then a StartApp splash. Heyzap and StartApp are re-requested after showing so the
+    /// next ad is ready.
     /// </summary>
     public void OnPause()
     {
@@ -176,12 +176,12 @@ public class GUIManager : MonoBehaviour
         iswheel = false;
         ispauseclick = true;
 
-        if (adBool2 == true)
+        if (pauseAdBool == true)
         {
             if (Advertisement.IsReady())
             {
                 Advertisement.Show();
-                adBool2 = false;
+                pauseAdBool = false;
             }
 
 
@@ -189,14 +189,14 @@ public class GUIManager : MonoBehaviour
             {
                 HZInterstitialAd.show("default");
                 HZInterstitialAd.fetch("default");
-                adBool2 = false;
+                pauseAdBool = false;
             }
 
-            else if (adBool2 == true)
+            else if (pauseAdBool == true)
             {
                 StartApp.StartAppWrapper.showSplash();
                 StartApp.StartAppWrapper.loadAd();
-                adBool2 = false;
+                pauseAdBool = false;
             }
 
         }
